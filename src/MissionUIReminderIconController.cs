@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class MissionUIReminderIconController : MonoBehaviour
+{
+    public bool checkUpdate = true;
+    
+    public int submissionIndex;
+    
+    /// <summary>
+    /// Starts true so the first UpdateUI turns the icon off when it should be hidden, even if it
+    /// was left on in the scene.
+    /// </summary>
+    private bool activedIcon = true;
+    public GameObject notificationIcon;
+
+    private void Awake()
+    {
+        // The static event is subscribed but never unsubscribed, so it keeps calling into this
+        // component after the object is destroyed.
+        GameDataManager.OnEndLoadingWorld += UpdateUI;
+    }
+
+    private bool CanShowNotification
+    {
+        get
+        {
+            return MissionsManager.instance.CanClaimSubMissionReward(submissionIndex);
+        }
+    }
+
+    void Update()
+    {
+        if (!checkUpdate)
+            return;
+        UpdateUI();
+    }
+
+    private void OnEnable()
+    {
+        UpdateUI();
+    }
+
+    private void OnDisable()
+    {
+        UpdateUI();
+    }
+    public void UpdateUI()
+    {
+        // The mission check runs only after world data has loaded, because the && short-circuits
+        // before it.
+        if (Singleton<GameDataManager>.Instance.LoadedWorldData && CanShowNotification)
+        {
+            if (!activedIcon)
+            {
+                notificationIcon.SetActive(true);
+                activedIcon = true;    
+            }
+        }
+        else if (activedIcon)
+        {
+            notificationIcon.SetActive(false);
+            activedIcon = false;
+        }
+    }
+}

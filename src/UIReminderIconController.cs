@@ -1,0 +1,96 @@
+using UnityEngine;
+
+public class UIReminderIconController : MonoBehaviour
+{
+    
+    public ReminderNotificationType notificationType;
+    public GameObject notificationIcon;
+    public bool checkUpdate;
+
+    /// <summary>
+    /// Starts true so the first UpdateUI forces the icon off when nothing is pending.
+    /// </summary>
+    private bool activedIcon = true;
+
+    private void Awake()
+    {
+        GameDataManager.OnEndLoadingWorld += UpdateUI;
+    }
+
+    private bool CanShowNotification
+    {
+        get
+        {
+            bool canShow = false;
+            switch (notificationType)
+            {
+                case ReminderNotificationType.BatchArrived:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowBatchArrivedNotification;
+                    break;
+                case ReminderNotificationType.FishermanNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowFishermanHookedNotification;
+                    break;
+                case ReminderNotificationType.PendingPuzzleNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowPuzzleNotification;
+                    break;
+                case ReminderNotificationType.PendingToyNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowToyPendingNotification;
+                    break;
+                case ReminderNotificationType.PendingMissionsNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowMissionPendingNotification;
+                    break;
+                case ReminderNotificationType.RouletteNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanUseFreeRoulette;
+                    break;
+                case ReminderNotificationType.AccelerateBatchNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowAccelerateBatchNotification;
+                    break;
+                // The combined menu badge leaves out the accelerate-batch condition.
+                case ReminderNotificationType.AllMenuNotification:
+                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowBatchArrivedNotification ||
+                              Singleton<ReminderNotificationController>.Instance.CanShowFishermanHookedNotification ||
+                              Singleton<ReminderNotificationController>.Instance.CanShowPuzzleNotification ||
+                              Singleton<ReminderNotificationController>.Instance.CanShowToyPendingNotification ||
+                              Singleton<ReminderNotificationController>.Instance.CanShowMissionPendingNotification ||
+                              Singleton<ReminderNotificationController>.Instance.CanUseFreeRoulette;
+                    break;
+            }
+            
+            return canShow;
+        }
+    }
+
+    /// <summary>
+    /// With checkUpdate set, the conditions are polled every frame; otherwise the icon changes only
+    /// on enable and world load.
+    /// </summary>
+    void Update()
+    {
+        if (!checkUpdate)
+            return;
+        UpdateUI();
+    }
+
+    public void UpdateUI()
+    {
+        
+        if (Singleton<GameDataManager>.Instance.LoadedWorldData && CanShowNotification)
+        {
+            if (!activedIcon)
+            {
+                notificationIcon.SetActive(true);
+                activedIcon = true;    
+            }
+        }
+        else if (activedIcon)
+        {
+            notificationIcon.SetActive(false);
+            activedIcon = false;
+        }
+    }
+
+    private void OnEnable()
+    {
+        UpdateUI();
+    }
+}
