@@ -10,6 +10,11 @@ public class UpgradesController : Singleton<UpgradesController>
     private float accumulatedTime = 0;
     private const int UPDATE_SECONDS = 1;
 
+    void Start()
+    {
+        Initialize();
+    }
+
     private void Initialize()
     {
         foreach(var u in upgradeList)

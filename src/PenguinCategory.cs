@@ -1,0 +1,1 @@
+public enum PenguinCategory { None, Classic, Explorer }

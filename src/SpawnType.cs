@@ -1,0 +1,1 @@
+public enum SpawnType { Batch, Store, Merge }

@@ -1,0 +1,21 @@
+public enum TutorialCondition
+{
+    ImportPenguinsTutorial,
+    MergePenguinsTutorial,
+    OpenPenguinStoreTutorial,
+    BuyPenguinTutorial,
+    OpenMenuTutorial,
+    EnterFishermanTutorial,
+    FishermanTutorial,
+    OpenVisitorsBookTutorial,
+    OpenPuzzleCardTutorial,
+    UnlockPuzzlePieceTutorial,
+    ActivateBuyPenguinsButton,
+    ActivateMenuButton,
+    ActivateVisitorsBookButton,
+    ActivateToysButton,
+    ActivateRoulette,
+    ActivateMissions,
+    AccelerateBatchTutorial,
+    EnterToysTutorial
+}
