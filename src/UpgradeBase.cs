@@ -73,8 +73,8 @@ public abstract class UpgradeBase : MonoBehaviour
             currentLevelId++;
         }
 
-        // Runs after the counters change, so a levelled subclass reads CurrentLevel as the level
-        // just bought.
+        // Runs after the counters change, so a levelled subclass finds the level just bought at
+        // currentLevelId - 1.
         OnPurchasedUpgrade();
     }
 

@@ -15,7 +15,7 @@ public class UpgradePermanent : UpgradeBase
 
     protected override  void OnPurchasedUpgrade()
     {
-        upgradeValue = CurrentLevel.upgradeValue;
+        upgradeValue = data.levels[currentLevelId - 1].upgradeValue;
         isUpgradeActived = true;
     }
 }
