@@ -55,6 +55,10 @@ public static class Program
         {
             Console.WriteLine(e.Message);
         }
+        catch (TargetInvocationException e)
+        {
+            Console.WriteLine($"{words[1]} {words[2]} failed: {e.InnerException.GetType().Name}: {e.InnerException.Message}");
+        }
         Engine.Frame(FrameTime);
         return true;
     }

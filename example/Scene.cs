@@ -114,8 +114,10 @@ public static class Scene
         {
             allWorlds.WorldsReferences[id] = new AssetReferenceWorldSO { RuntimeKey = "World" + id };
             var world = ScriptableObject.CreateInstance<WorldAssetRefSO>();
+            world.name = "World" + id;
             Set(world, "floatiesHD", new AssetReferenceFloatiesSO { RuntimeKey = "Floaties" + id });
             var floaties = ScriptableObject.CreateInstance<FloatiesAssetRefSO>();
+            floaties.name = "Floaties" + id;
             var names = new[] { "duck_" + id, "ring_" + id };
             floaties.Floaties = names.Select(n => new FloatAssetRef { SpriteName = n }).ToArray();
             floaties.AtlasFloaties = new SpriteAtlas { sprites = names.Select(n => new Sprite { name = n }).ToList() };
