@@ -9,7 +9,6 @@ namespace UnityEngine.ResourceManagement
 {
     public interface IAsyncOperation<TObject> : IEnumerator
     {
-        bool IsDone { get; }
         TObject Result { get; }
         event Action<IAsyncOperation<TObject>> Completed;
     }

@@ -9,7 +9,7 @@ namespace VoxelBusters.NativePlugins
     [Flags]
     public enum NotificationType { None = 0, Badge = 1, Sound = 2, Alert = 4 }
 
-    public enum eNotificationRepeatInterval { NONE, MINUTE, HOUR, DAY, WEEK, MONTH, YEAR }
+    public enum eNotificationRepeatInterval { NONE, DAY, WEEK }
 
     public class CrossPlatformNotification
     {
@@ -41,11 +41,8 @@ namespace VoxelBusters.NativePlugins
         public static event ReceivedNotificationResponse DidReceiveLocalNotificationEvent;
 
         public List<CrossPlatformNotification> ScheduledNotifications { get; } = new List<CrossPlatformNotification>();
-        public NotificationType RegisteredTypes { get; private set; }
-
         public void RegisterNotificationTypes(NotificationType types)
         {
-            RegisteredTypes = types;
             Debug.Log("notifications: permission asked for " + types);
         }
 

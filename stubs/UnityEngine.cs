@@ -186,11 +186,8 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, string> events = new Dictionary<string, string>();
-        public string currentState;
-
         public void Play(string stateName)
         {
-            currentState = stateName;
             if (events.TryGetValue(stateName, out var method))
                 Engine.NextFrame(() => gameObject.SendMessage(method));
         }
@@ -337,13 +334,11 @@ namespace UnityEngine
         internal static List<Component> Components => components ??= new List<Component>();
         internal static List<Coroutine> Coroutines => coroutines ??= new List<Coroutine>();
         static List<Action> NextFrameQueue => nextFrame ??= new List<Action>();
-        public static int frameCount { get; private set; }
 
         public static void NextFrame(Action action) => NextFrameQueue.Add(action);
 
         public static void Frame(float deltaTime)
         {
-            frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             var queued = NextFrameQueue.ToList();
