@@ -222,7 +222,7 @@ public static class Scene
     /// its events are sent.</summary>
     static void Fill(Component component)
     {
-        for (var type = component.GetType(); type.Assembly == typeof(Scene).Assembly || type.Assembly == typeof(GameDataManager).Assembly && type.Namespace == null; type = type.BaseType)
+        for (var type = component.GetType(); type.Namespace == null && type.Assembly == typeof(GameDataManager).Assembly; type = type.BaseType)
             foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (field.GetValue(component) != null || !(field.IsPublic || field.IsDefined(typeof(SerializeField)))) continue;
