@@ -41,7 +41,7 @@ public class BatchController : MonoBehaviour
     void Awake()
     {
         instance = this;
-        CurrentBatch = new Batch { currentBatch = 1, remainingPenguins = penguinsPerBatch, currentAdsToAccelerate = adsToAccelerate };
+        CurrentBatch = NewBatch(1);
     }
 
     void Start()
@@ -126,10 +126,18 @@ public class BatchController : MonoBehaviour
     private void ArriveNextBatch()
     {
         CurrentSpawnTime = 0;
-        CurrentBatch = new Batch { currentBatch = CurrentBatch.currentBatch + 1, remainingPenguins = penguinsPerBatch, currentAdsToAccelerate = adsToAccelerate };
+        CurrentBatch = NewBatch(CurrentBatch.currentBatch + 1);
 
         BatchTimerUpdate?.Invoke(0);
         MotorScooterController.instance.Arrive();
         BatchArrived?.Invoke();
+    }
+
+    /// <summary>
+    /// A full batch with the whole ads allowance.
+    /// </summary>
+    private Batch NewBatch(int number)
+    {
+        return new Batch { currentBatch = number, remainingPenguins = penguinsPerBatch, currentAdsToAccelerate = adsToAccelerate };
     }
 }
