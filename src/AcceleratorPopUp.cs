@@ -37,13 +37,13 @@ public class AcceleratorPopUp : MenuScreen
 
     /// <summary>
     /// Called by the batch timer each tick while subscribed; reaching zero means the batch has
-    /// arrived, so the pop-up closes itself.
+    /// arrived, so the pop-up closes itself if it is on the menu stack.
     /// </summary>
     void OnBatchTimeUpdated(float batchTimer)
     {
         if(batchTimer <= 0)
         {
-            CloseAcceleratorPopUp();
+            if (MenuController.instance.IsScreenShowingById(ScreenId)) CloseAcceleratorPopUp();
             return;
         }
 

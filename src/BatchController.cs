@@ -59,6 +59,7 @@ public class BatchController : MonoBehaviour
         CurrentSpawnTime -= Time.deltaTime;
         if (CurrentSpawnTime <= 0)
         {
+            BatchTimerUpdate?.Invoke(0);
             ArriveNextBatch();
         }
         else
@@ -119,6 +120,7 @@ public class BatchController : MonoBehaviour
         CurrentSpawnTime -= secondsAcceleratedByAd;
         if (CurrentSpawnTime <= 0)
         {
+            BatchTimerUpdate?.Invoke(0);
             ArriveNextBatch();
         }
     }
@@ -128,7 +130,6 @@ public class BatchController : MonoBehaviour
         CurrentSpawnTime = 0;
         CurrentBatch = NewBatch(CurrentBatch.currentBatch + 1);
 
-        BatchTimerUpdate?.Invoke(0);
         MotorScooterController.instance.Arrive();
         BatchArrived?.Invoke();
     }

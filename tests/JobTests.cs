@@ -71,6 +71,7 @@ public class JobTests : GameTest
     [Fact]
     public void AcceleratorPopUpShowsBatchAndAcceleratesWithAdAndGems()
     {
+        Run("tap MenuController ShowScreen MenuUI 0.3");
         EmptyBatch();
         Run("tap MenuController ShowScreen AcceleratorUI 0.3");
         Assert.Equal("2", TextOf("priceText"));
@@ -94,6 +95,7 @@ public class JobTests : GameTest
         Assert.Equal(2, Batch.currentBatch);
         Assert.False(Showing(MenuScreenId.AcceleratorUI));
         Assert.False(Active("AcceleratorPopUp"));
+        Assert.True(Showing(MenuScreenId.MenuUI) && Active("MENUPopup"));
     }
 
     [Fact]

@@ -24,6 +24,13 @@ public class RuleTests : GameTest
         BatchController.instance.CurrentSpawnTime = 0.05f;
         Run("wait 0.2");
         Assert.False(Showing(MenuScreenId.AcceleratorUI));
+
+        // An arrival with the pop-up closed leaves the open screen alone.
+        EmptyBatch();
+        Run("tap MenuController ShowScreen MenuUI 0.3");
+        BatchController.instance.CurrentSpawnTime = 0.05f;
+        Run("wait 0.2");
+        Assert.True(Showing(MenuScreenId.MenuUI));
     }
 
     [Fact]
