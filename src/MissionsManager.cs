@@ -50,14 +50,15 @@ public class MissionsManager : MonoBehaviour
     public float missionDuration = 86400f;
 
     private int currentMissionIndex;
-    private float remainingTime;
+    // A double: a float near a day's seconds would round each frame's time away
+    private double remainingTime;
 
     public event Action<int> MissionTimerUpdate;
     public event Action MissionUpdated;
 
     public Mission CurrentMission { get { return missions[currentMissionIndex]; } }
 
-    public float GetMissionRemainingTime { get { return remainingTime; } }
+    public float GetMissionRemainingTime { get { return (float)remainingTime; } }
 
     void Awake()
     {

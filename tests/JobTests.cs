@@ -152,6 +152,8 @@ public class JobTests : GameTest
     {
         Run("tap MenuController ShowScreen MissionsUI 0.3");
         Assert.Equal("23:59:59", TextOf("MissionsUI/remainingTimeText"));
+        Run("wait 3600");
+        Assert.Equal("22:59:59", TextOf("MissionsUI/remainingTimeText"));
         Assert.Equal("5", TextOf("MissionsUI/rewardAmountText"));
         Assert.Equal("0/3", TextOf("subMissionsCounterText"));
         Assert.Equal("Collect 3 penguins", TextOf("SubMission0/descriptionText"));
