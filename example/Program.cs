@@ -51,7 +51,7 @@ public static class Program
                 default: Console.WriteLine("unknown command: " + words[0]); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is OverflowException)
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException || e is OverflowException || e is InvalidCastException)
         {
             Console.WriteLine(e.Message);
         }
@@ -84,8 +84,13 @@ public static class Program
         throw new ArgumentException($"unknown method: {objectName} {methodName} with {args.Length} arguments");
     }
 
+    /// <summary>A component argument is the name of an object of the scene, a Sprite the index of a
+    /// floatie of the loaded world.</summary>
     static object Convert(string value, Type type) =>
-        type.IsEnum ? Enum.Parse(type, value) : System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        type.IsEnum ? Enum.Parse(type, value)
+        : typeof(Component).IsAssignableFrom(type) ? Find(value).GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType)
+        : type == typeof(Sprite) ? GameDataManager.Instance.CurrentWorldAssetReferences.FloatiesAssets.GetFloatDefaultSprite(int.Parse(value, CultureInfo.InvariantCulture))
+        : System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 
     /// <summary>Prints each screen on the menu stack and the home UI, then the balances.</summary>
     static void Show()

@@ -152,7 +152,6 @@ public static class Scene
             particle.normalScale = Vector3.one;
             poolManager.Pools[pair.Key] = new PoolManager.PrefabPool(particle.gameObject);
         }
-        poolManager.Pools["sparkle_particle"] = new PoolManager.PrefabPool(Prefab("sparkle_particle"));
         var coin = Prefab("pingu_coin_particle");
         var coinParticle = coin.AddComponent<PinguCoinParticle>();
         coinParticle.objectToDespawn = coin;

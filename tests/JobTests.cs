@@ -202,10 +202,9 @@ public class JobTests : GameTest
     [Fact]
     public void NewFloatiePopUpShowsSpriteFromWorldAtlasAndCloses()
     {
-        var floatieUI = (NewFloatieUI)MenuController.instance.GetScreenById(MenuScreenId.NewFloatieUI);
-        floatieUI.SetFloatieSprite(GameDataManager.Instance.CurrentWorldAssetReferences.FloatiesAssets.GetFloatDefaultSprite(1));
-        Run("tap MenuController ShowScreen NewFloatieUI 0.3");
-        Assert.Equal("ring_0", SpriteOf("flotiImage"));
+        Run("tap GameDataManager UnlockWorld 1", "tap GameDataManager LoadWorldCoroutine 1", "wait 1");
+        Run("tap MenuController ShowScreen NewFloatieUI 0.3", "tap NewFloatieUI SetFloatieSprite 1");
+        Assert.Equal("ring_1", SpriteOf("flotiImage"));
         Run("tap NewFloatieUI PlayOutAnimation", "wait 0.5");
         Assert.False(Showing(MenuScreenId.NewFloatieUI));
         Assert.False(Active("NewFloatieUI"));
@@ -224,8 +223,8 @@ public class JobTests : GameTest
     [Fact]
     public void ParticlesFlyToTargetAndGoBackToPool()
     {
-        Run("tap ParticleManager GenerateParticle sparkle_particle");
-        Assert.Equal(1, ActiveParticles("sparkle_particle"));
+        Run("tap ParticleManager GenerateParticle pingu_coin_particle");
+        Assert.Equal(1, ActiveParticles("pingu_coin_particle"));
 
         int calls = 0;
         ParticleManager.instance.SpawnBunchOfParticles(5, "gem_particle_ui", null, Vector3.zero, false, true, () => calls++);
@@ -355,7 +354,7 @@ public class JobTests : GameTest
         var spot = SparklePositions.instance.UseRandomPosition();
         Assert.Equal(2, SparklePositions.instance.availablePositions.Count);
         Assert.DoesNotContain(spot, SparklePositions.instance.availablePositions);
-        SparklePositions.instance.ReturnAvailablePosition(spot);
+        Run("tap SparklePositions ReturnAvailablePosition " + spot.name);
         Assert.Contains(spot, SparklePositions.instance.availablePositions);
     }
 
