@@ -79,7 +79,8 @@ public static class Scene
 
         menu.screens = new List<MenuScreen> {
             Screen<AcceleratorPopUp>(canvas), Screen<DiscoveryUI>(canvas), Screen<IAPPopUp>(canvas), Screen<MENUPopup>(canvas),
-            Screen<NoConnectionUI>(canvas), Screen<NewFloatieUI>(canvas) };
+            Screen<NoConnectionUI>(canvas), Screen<NewFloatieUI>(canvas), Screen<PenguinStoreUI>(canvas), Screen<PingudexUI>(canvas),
+            Screen<PuzzleCardUI>(canvas) };
         var missionsUI = Screen<MissionsUI>(canvas);
         missionsUI.subMissionsUI = Enumerable.Range(0, 3).Select(i => Add<SubMissionsUI>("SubMission" + i, missionsUI.gameObject)).ToList();
         var newPinguUI = Screen<NewPinguUI>(canvas);

@@ -321,6 +321,13 @@ public class JobTests : GameTest
         Assert.True(HandActive(TutorialCondition.FishermanTutorial));
         Run("tap FishermanController StartFishing");
         Assert.False(HandActive(TutorialCondition.FishermanTutorial));
+
+        Assert.True(HandActive(TutorialCondition.OpenPenguinStoreTutorial));
+        Run("tap MenuController ShowScreen PenguinStoreUI 0.3");
+        Assert.False(HandActive(TutorialCondition.OpenPenguinStoreTutorial));
+        Assert.True(HandActive(TutorialCondition.BuyPenguinTutorial));
+        Run("tap PingusManager SpawnPenguin 0 Store", "tap MenuController GoBack 0.3");
+        Assert.False(HandActive(TutorialCondition.BuyPenguinTutorial));
     }
 
     [Fact]
