@@ -186,8 +186,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, string> events = new Dictionary<string, string>();
+        // The state playing stays until another is played or the object is deactivated, which
+        // resets the Animator; playing it again does not start it again.
+        internal string playing;
         public void Play(string stateName)
         {
+            if (stateName == playing) return;
+            playing = stateName;
             if (events.TryGetValue(stateName, out var method))
                 Engine.NextFrame(() => gameObject.SendMessage(method));
         }
@@ -403,6 +408,7 @@ namespace UnityEngine
                 foreach (var component in tree[i].components.ToList())
                 {
                     if (tree[i].activeInHierarchy) Activate(component);
+                    else if (component is Animator animator) animator.playing = null;
                     else if (component is MonoBehaviour behaviour && behaviour.awoken)
                     {
                         Coroutines.RemoveAll(c => c.owner == behaviour);

@@ -134,7 +134,7 @@ public class JobTests : GameTest
         Assert.Equal(100, Coins);
         Assert.False(Showing(MenuScreenId.DiscoveryRewardUI));
 
-        Run("tap DiscoveryController ShowDiscoveryScreen Gems 3 false", "tap DiscoveryUI GiveReward", "wait 2");
+        Run("tap DiscoveryController ShowDiscoveryScreen Gems 3 false", "tap DiscoveryUI GiveReward", "tap DiscoveryUI GiveReward", "wait 2");
         Assert.Equal("missionSprite", SpriteOf("discoveryTypeImage"));
         Assert.Equal(3, Gems);
 
