@@ -15,9 +15,12 @@ public class MissionUIReminderIconController : MonoBehaviour
 
     private void Awake()
     {
-        // The static event is subscribed but never unsubscribed, so it keeps calling into this
-        // component after the object is destroyed.
         GameDataManager.OnEndLoadingWorld += UpdateUI;
+    }
+
+    private void OnDestroy()
+    {
+        GameDataManager.OnEndLoadingWorld -= UpdateUI;
     }
 
     private bool CanShowNotification

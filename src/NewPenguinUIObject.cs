@@ -50,7 +50,7 @@ public class NewPenguinUIObject : MonoBehaviour {
 
     private void OnDisable()
     {
-        DOTween.Kill(this);
+        DOTween.Kill(transform);
     }
 
     void SetPinguSprite(PenguinSO pinguSO)

@@ -97,12 +97,10 @@ public class ParticleManager : MonoBehaviour
          else
             targetPosition = Vector3.zero;
 
-         // Targets are offset from the raw position, while the particle itself starts at the
-         // converted UI position, so with fromWorldPosition the spread target is still in world
-         // units.
-         targetPosition += position;
-         
          GameObject particleGO = GenerateUIParticle(particleKey, transformReference, position, fromWorldPosition, useLocal);
+         // Targets are offset from where the particle was placed in UI space.
+         targetPosition += particleGO.transform.position;
+
          ParticleUI particle = particleGO.GetComponent<ParticleUI>();
          // Set tween
          if (amount > 1)

@@ -12,6 +12,11 @@ public class PuzzleUIReminderIconController : MonoBehaviour
         GameDataManager.OnEndLoadingWorld += UpdateUI;
     }
 
+    private void OnDestroy()
+    {
+        GameDataManager.OnEndLoadingWorld -= UpdateUI;
+    }
+
     public void UpdateUI()
     {
         // A category of None always hides the icon and never queries puzzle data.

@@ -231,7 +231,6 @@ public class TutorialConditionChecker : MonoBehaviour
         // The saved penguin data must be loaded before any case reads it, which is why Start waits
         // for the world load.
         myPenguinsData = GameDataManager.Instance.GetWorldSavedData().PenguinsData;
-        initialized = true;
 
         _isEnabledByCondition = false;
         if (OnConditionChanged != null)
@@ -240,9 +239,11 @@ public class TutorialConditionChecker : MonoBehaviour
         }
 
         EvaluateCondition();
-        // Subscribes only to the events that can change this condition; a condition with no
-        // matching event keeps its first result.
-        AddListeners();
+        // Subscribes only to the events that can change this condition, and only the first time,
+        // though every world load initializes again; a condition with no matching event keeps its
+        // first result.
+        if (!initialized) AddListeners();
+        initialized = true;
     }
 
     private void Start()
@@ -259,7 +260,7 @@ public class TutorialConditionChecker : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing unsubscribes these handlers, so the singletons keep references to this checker.
+    /// The singletons' events go with the scene; OnDestroy unsubscribes the static ones.
     /// </summary>
     void AddListeners()
     {
@@ -293,6 +294,13 @@ public class TutorialConditionChecker : MonoBehaviour
             PuzzleController.instance.PuzzlePiecePending += OnPuzzlePiecePending;
             PuzzleController.instance.PuzzlePieceUnlocked += OnPuzzlePieceUnlocked;
         }
+    }
+
+    private void OnDestroy()
+    {
+        GameDataManager.OnEndLoadingWorld -= Initialize;
+        MenuSystem.OnShowedScreen -= OnMenuSystemEvent;
+        MenuSystem.OnGoBack -= OnMenuSystemEvent;
     }
 
     void OnMotorScooterEvent()

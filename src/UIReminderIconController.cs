@@ -17,6 +17,11 @@ public class UIReminderIconController : MonoBehaviour
         GameDataManager.OnEndLoadingWorld += UpdateUI;
     }
 
+    private void OnDestroy()
+    {
+        GameDataManager.OnEndLoadingWorld -= UpdateUI;
+    }
+
     private bool CanShowNotification
     {
         get

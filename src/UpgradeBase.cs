@@ -62,6 +62,10 @@ public abstract class UpgradeBase : MonoBehaviour
                 break;
         }
 
+        // Runs before the counters change, so a levelled subclass reads CurrentLevel as the level
+        // just bought.
+        OnPurchasedUpgrade();
+
         // Integration between simple and levelled upgrades
         if (IsUpgradeReactivable)
         {
@@ -72,10 +76,6 @@ public abstract class UpgradeBase : MonoBehaviour
             // Levelled global upgrades
             currentLevelId++;
         }
-
-        // Runs after the counters change, so a levelled subclass finds the level just bought at
-        // currentLevelId - 1.
-        OnPurchasedUpgrade();
     }
 
     public bool CanBePurchasedBy(GlobalData.CURRENCY_TYPE type)

@@ -15,7 +15,7 @@ public class UpgradePermanent : UpgradeBase
 
     protected override  void OnPurchasedUpgrade()
     {
-        upgradeValue = data.levels[currentLevelId - 1].upgradeValue;
+        upgradeValue = CurrentLevel.upgradeValue;
         isUpgradeActived = true;
     }
 }

@@ -197,6 +197,10 @@ public class JobTests : GameTest
         Assert.False(Showing(MenuScreenId.NewPenguin));
         Assert.Null(SpriteOf("pinguImage"));
         Assert.Contains("Addressables: released penguin_Flipper", Output());
+        // The shining row stops spinning once the pop-up has closed.
+        var angle = rows[1].transform.eulerAngles;
+        Run("wait 1");
+        Assert.Equal(angle, rows[1].transform.eulerAngles);
     }
 
     [Fact]
@@ -239,6 +243,12 @@ public class JobTests : GameTest
         ParticleManager.instance.SpawnBunchOfParticles(3, "gem_particle_ui", null, Vector3.zero, false);
         Run("wait 0.5");
         Assert.Equal(5, Spawned("gem_particle_ui"));
+
+        // A particle placed under a reference away from the origin first moves to its own place.
+        var gemsTarget = Object("GemsTarget").transform;
+        ParticleManager.instance.SpawnBunchOfParticles(1, "coins_particle_ui", (RectTransform)gemsTarget, Vector3.zero, false, true);
+        Engine.Frame(Program.FrameTime);
+        Assert.Equal(gemsTarget.position, Engine.Objects.Last(o => o.name == "coins_particle_ui").transform.position);
 
         var coin = PoolManager.Instance.GetPrefabPool("pingu_coin_particle").Spawn();
         coin.GetComponent<PinguCoinParticle>().SetAmountText(25);

@@ -110,6 +110,11 @@ public class RuleTests : GameTest
         Assert.False(park.CanBePurchasedBy(GlobalData.CURRENCY_TYPE.SeeAd));
         park.PurchaseUpgrade(GlobalData.CURRENCY_TYPE.Coins);
         Assert.Equal(2, park.upgradeValue);
+
+        // A levelled durable upgrade adds the time of the level it buys.
+        speed.data.maxActivatedTimes = 0;
+        speed.PurchaseUpgrade(GlobalData.CURRENCY_TYPE.SeeAd);
+        Assert.Equal(60, speed.remainingTime);
     }
 
     [Fact]
