@@ -51,7 +51,7 @@ public class MissionUIReminderIconController : MonoBehaviour
     {
         // The mission check runs only after world data has loaded, because the && short-circuits
         // before it.
-        if (Singleton<GameDataManager>.Instance.LoadedWorldData && CanShowNotification)
+        if (GameDataManager.Instance.LoadedWorldData && CanShowNotification)
         {
             if (!activedIcon)
             {

@@ -72,7 +72,7 @@ public class MissionsManager : MonoBehaviour
         BatchController.instance.BatchAccelerated += () => AddProgress(GlobalData.MissionsType.AccelerateBatch);
         PingusManager.Instance.OnPenguinSpawn += OnPenguinSpawn;
         PuzzleController.instance.PuzzlePiecePending += pending => AddProgress(GlobalData.MissionsType.CollectPuzzlePiece);
-        Singleton<CollectiblesController>.Instance.CollectiblePending += pending => AddProgress(GlobalData.MissionsType.CollectToy);
+        CollectiblesController.Instance.CollectiblePending += pending => AddProgress(GlobalData.MissionsType.CollectToy);
         FishermanController.instance.FishermanTimerEnd += () => AddProgress(GlobalData.MissionsType.CollectFishermanGift);
     }
 

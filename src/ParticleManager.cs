@@ -25,13 +25,13 @@ public class ParticleManager : MonoBehaviour
 
    public void GenerateParticle(string particleKey, Vector3 position)
    {
-      GameObject particleGO = Singleton<PoolManager>.Instance.GetPrefabPool(particleKey).Spawn();
+      GameObject particleGO = PoolManager.Instance.GetPrefabPool(particleKey).Spawn();
       particleGO.transform.position = position;
    }
 
    public void GenerateParticle(string particleKey, Vector3 position, Vector3 scale)
    {
-      GameObject particleGO = Singleton<PoolManager>.Instance.GetPrefabPool(particleKey).Spawn();
+      GameObject particleGO = PoolManager.Instance.GetPrefabPool(particleKey).Spawn();
       particleGO.transform.position = position;
       particleGO.transform.localScale = scale;
    }
@@ -41,7 +41,7 @@ public class ParticleManager : MonoBehaviour
    {
       // The particle spawns at the raw position first and is moved into UI space below, after
       // being parented.
-      GameObject particleGO = Singleton<PoolManager>.Instance.GetPrefabPool(particleKey).Spawn(position, Quaternion.identity);
+      GameObject particleGO = PoolManager.Instance.GetPrefabPool(particleKey).Spawn(position, Quaternion.identity);
       Vector3 worldPositionUI = Vector3.zero;
       if (transformReference == null)
       {

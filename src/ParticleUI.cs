@@ -83,7 +83,7 @@ public class ParticleUI : MonoBehaviour
       // to the pool.
       gameObject.SetActive(false);
       gameObject.transform.localScale = normalScale;
-      Singleton<PoolManager>.Instance.Pools[poolKeyName].Despawn(this.gameObject);
+      PoolManager.Instance.Pools[poolKeyName].Despawn(this.gameObject);
 
       // The callback runs after despawn, so it must not expect this particle to still be active.
       myFinishCallback?.Invoke();

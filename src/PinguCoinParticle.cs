@@ -15,7 +15,7 @@ public class PinguCoinParticle : MonoBehaviour
     /// </summary>
     public void DespawnParticle()
     {
-        Singleton<PoolManager>.Instance.Pools[poolKey].Despawn(objectToDespawn);
+        PoolManager.Instance.Pools[poolKey].Despawn(objectToDespawn);
     }
 
     public void SetAmountText(int amount)

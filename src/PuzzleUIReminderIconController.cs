@@ -26,7 +26,7 @@ public class PuzzleUIReminderIconController : MonoBehaviour
             return;
         }
         
-        if (Singleton<GameDataManager>.Instance.LoadedWorldData && CanShowNotification)
+        if (GameDataManager.Instance.LoadedWorldData && CanShowNotification)
         {
             notificationIcon.SetActive(true);
         }

@@ -124,7 +124,7 @@ public class ReminderNotificationController : Singleton<ReminderNotificationCont
     {
         get
         {
-            return Singleton<CollectiblesController>.Instance.HasPendingCollectibles() && BatchController.instance.ActivedNotifications;
+            return CollectiblesController.Instance.HasPendingCollectibles() && BatchController.instance.ActivedNotifications;
         }
     }
     
@@ -201,8 +201,8 @@ public class ReminderNotificationController : Singleton<ReminderNotificationCont
         PuzzleController.instance.PuzzlePiecePending += OnPuzzlePiecePendingUpdate;
         PuzzleController.instance.PuzzlePieceUnlocked += OnPuzzlePieceUnlocked;
         
-        Singleton<CollectiblesController>.Instance.CollectiblePending += OnToyPendingUpdate;
-        Singleton<CollectiblesController>.Instance.CollectibleUnlocked += OnToyPendingUnlocked;
+        CollectiblesController.Instance.CollectiblePending += OnToyPendingUpdate;
+        CollectiblesController.Instance.CollectibleUnlocked += OnToyPendingUnlocked;
 
         MissionsManager.instance.MissionUpdated += OnMissionPendingUpdate;
         

@@ -30,34 +30,34 @@ public class UIReminderIconController : MonoBehaviour
             switch (notificationType)
             {
                 case ReminderNotificationType.BatchArrived:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowBatchArrivedNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowBatchArrivedNotification;
                     break;
                 case ReminderNotificationType.FishermanNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowFishermanHookedNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowFishermanHookedNotification;
                     break;
                 case ReminderNotificationType.PendingPuzzleNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowPuzzleNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowPuzzleNotification;
                     break;
                 case ReminderNotificationType.PendingToyNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowToyPendingNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowToyPendingNotification;
                     break;
                 case ReminderNotificationType.PendingMissionsNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowMissionPendingNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowMissionPendingNotification;
                     break;
                 case ReminderNotificationType.RouletteNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanUseFreeRoulette;
+                    canShow = ReminderNotificationController.Instance.CanUseFreeRoulette;
                     break;
                 case ReminderNotificationType.AccelerateBatchNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowAccelerateBatchNotification;
+                    canShow = ReminderNotificationController.Instance.CanShowAccelerateBatchNotification;
                     break;
                 // The combined menu badge leaves out the accelerate-batch condition.
                 case ReminderNotificationType.AllMenuNotification:
-                    canShow = Singleton<ReminderNotificationController>.Instance.CanShowBatchArrivedNotification ||
-                              Singleton<ReminderNotificationController>.Instance.CanShowFishermanHookedNotification ||
-                              Singleton<ReminderNotificationController>.Instance.CanShowPuzzleNotification ||
-                              Singleton<ReminderNotificationController>.Instance.CanShowToyPendingNotification ||
-                              Singleton<ReminderNotificationController>.Instance.CanShowMissionPendingNotification ||
-                              Singleton<ReminderNotificationController>.Instance.CanUseFreeRoulette;
+                    canShow = ReminderNotificationController.Instance.CanShowBatchArrivedNotification ||
+                              ReminderNotificationController.Instance.CanShowFishermanHookedNotification ||
+                              ReminderNotificationController.Instance.CanShowPuzzleNotification ||
+                              ReminderNotificationController.Instance.CanShowToyPendingNotification ||
+                              ReminderNotificationController.Instance.CanShowMissionPendingNotification ||
+                              ReminderNotificationController.Instance.CanUseFreeRoulette;
                     break;
             }
             
@@ -79,7 +79,7 @@ public class UIReminderIconController : MonoBehaviour
     public void UpdateUI()
     {
         
-        if (Singleton<GameDataManager>.Instance.LoadedWorldData && CanShowNotification)
+        if (GameDataManager.Instance.LoadedWorldData && CanShowNotification)
         {
             if (!activedIcon)
             {
