@@ -10,7 +10,7 @@ public class AudioController : MonoBehaviour
 
     bool isMusicOn = true;
     bool areFxOn = true;
-    Papae.UnitySDK.Managers.AudioManager audioManager;
+    AudioManager audioManager;
 
     void Awake()
     {
@@ -19,7 +19,7 @@ public class AudioController : MonoBehaviour
 
     void Start()
     {
-        audioManager = Papae.UnitySDK.Managers.AudioManager.Instance;
+        audioManager = AudioManager.Instance;
         // Saved options are applied in Start, once the audio library and save manager are ready.
         isMusicOn = audioManager.IsMusicOn = SaveManager.Instance.LoadMusicOption();
         areFxOn = audioManager.IsSoundOn = SaveManager.Instance.LoadFXOption();
@@ -53,12 +53,12 @@ public class AudioController : MonoBehaviour
     /// The second argument is passed as null, so the clip plays without a set position or source.
     /// </summary>
     public void PlaySound(string soundKey) {
-        Papae.UnitySDK.Managers.AudioManager.Instance.PlayOneShot(audioManager.GetClipFromPlaylist(soundKey), null);
+        AudioManager.Instance.PlayOneShot(audioManager.GetClipFromPlaylist(soundKey), null);
     }
 
     public void PlayMusic(string musicKey)
     {
         // Crossfades from whatever is playing, so quick room changes blend instead of cutting.
-        Papae.UnitySDK.Managers.AudioManager.Instance.PlayBGM(audioManager.GetClipFromPlaylist(musicKey), MusicTransition.CrossFade);
+        AudioManager.Instance.PlayBGM(audioManager.GetClipFromPlaylist(musicKey), MusicTransition.CrossFade);
     }
 }
