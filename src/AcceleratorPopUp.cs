@@ -47,7 +47,7 @@ public class AcceleratorPopUp : MenuScreen
             return;
         }
 
-        timeSpan = TimeSpan.FromSeconds((batchTimer));
+        timeSpan = TimeSpan.FromSeconds(batchTimer);
 
         // Hours are shown only from one hour up, e.g. 3725 seconds gives "01:02:05" while 125
         // seconds gives "02:05".
@@ -68,7 +68,7 @@ public class AcceleratorPopUp : MenuScreen
 
         priceText.text = BatchController.instance.GetAccelerationCost().ToString();
 
-        timeSpan = TimeSpan.FromSeconds((BatchController.instance.CurrentSpawnTime));
+        timeSpan = TimeSpan.FromSeconds(BatchController.instance.CurrentSpawnTime);
 
         if (BatchController.instance.CurrentSpawnTime >= 3600f)
         {

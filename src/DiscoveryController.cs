@@ -59,7 +59,7 @@ public class DiscoveryController : MonoBehaviour
                 // The currency is added inside the particle callback, so the reward lands only
                 // when the particles finish; the multiplier is read at that moment.
                 ParticleManager.instance.SpawnBunchOfParticles(10, "coins_particle_ui", null, Vector3.zero, false, true, 
-                    new System.Action(()=> { CurrencyManager.Instance.AddCoins(rewardAmount * currentRewardMultiplier); }), false);
+                    () => { CurrencyManager.Instance.AddCoins(rewardAmount * currentRewardMultiplier); }, false);
 
                 break;
             case GlobalData.RewardsType.Gems:
@@ -67,21 +67,21 @@ public class DiscoveryController : MonoBehaviour
                 // One gem particle is spawned per gem of the base amount, so a doubled reward
                 // still shows the undoubled count.
                 ParticleManager.instance.SpawnBunchOfParticles(rewardAmount, "gem_particle_ui", null, Vector3.zero, false, true,
-                    new System.Action(() => { CurrencyManager.Instance.AddGems(rewardAmount * currentRewardMultiplier); }), false);
+                    () => { CurrencyManager.Instance.AddGems(rewardAmount * currentRewardMultiplier); }, false);
                 break;
             case GlobalData.RewardsType.PuzzlePiece:
 
                 // Puzzle pieces and collectibles ignore the amount and multiplier and always grant
                 // a single random item.
                 ParticleManager.instance.SpawnBunchOfParticles(1, "puzzle_piece_particle_ui", null, Vector3.zero, false, true,
-                               new System.Action(PuzzleController.instance.SetRandomPiecePendingByUnlockedCategories), false);
+                               PuzzleController.instance.SetRandomPiecePendingByUnlockedCategories, false);
 
                 break;
             case GlobalData.RewardsType.Collectible:
 
 
                 ParticleManager.instance.SpawnBunchOfParticles(1, "toy_particle_ui", null, Vector3.zero, false, true,
-                               new System.Action(CollectiblesController.Instance.UnlockRandomCollectible), false);
+                               CollectiblesController.Instance.UnlockRandomCollectible, false);
 
                 break;
         }

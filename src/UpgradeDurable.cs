@@ -22,7 +22,7 @@ public class UpgradeDurable : UpgradeBase
         {
             // For example, 150 seconds left with 60 per purchase gives ceil(2.5) = 3 stacked
             // activations.
-            activatedTimes = Mathf.CeilToInt((float)remainingTime / (float)CurrentLevel.upgradeValue);
+            activatedTimes = Mathf.CeilToInt((float)remainingTime / CurrentLevel.upgradeValue);
         }
         else
         {
