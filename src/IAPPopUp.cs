@@ -88,7 +88,7 @@ public class IAPPopUp : MenuScreen
     /// <summary>
     /// The parameters are unused; any gem change just re-evaluates the convert button.
     /// </summary>
-    void OnGemsUpdate(int coins, int amount)
+    void OnGemsUpdate(int gems, int amount)
     {
         CheckConvertGemsButton();
     }

@@ -135,8 +135,8 @@ public class LocalNotificationsController : MonoBehaviour
       // condition to SetPingusLeftNotification, so at most one of the two is scheduled.
       if (spawnTime > 0 && BatchController.instance.CurrentBatch.IsEmpty())
       {
-         CrossPlatformNotification firstNotification = CreateNotification(spawnTime, eNotificationRepeatInterval.NONE, "Your batch has arrived!", 1);
-         NPBinding.NotificationService.ScheduleLocalNotification(firstNotification);
+         CrossPlatformNotification batchNotification = CreateNotification(spawnTime, eNotificationRepeatInterval.NONE, "Your batch has arrived!", 1);
+         NPBinding.NotificationService.ScheduleLocalNotification(batchNotification);
       }
    }
 
@@ -146,8 +146,8 @@ public class LocalNotificationsController : MonoBehaviour
 
       if (fishermanWaitingTime > 0)
       {
-         CrossPlatformNotification notification1 = CreateNotification(fishermanWaitingTime, eNotificationRepeatInterval.NONE,"The fisherman has caught something!", 1);
-         NPBinding.NotificationService.ScheduleLocalNotification(notification1);
+         CrossPlatformNotification fishermanNotification = CreateNotification(fishermanWaitingTime, eNotificationRepeatInterval.NONE,"The fisherman has caught something!", 1);
+         NPBinding.NotificationService.ScheduleLocalNotification(fishermanNotification);
       }
    }
 
@@ -159,8 +159,8 @@ public class LocalNotificationsController : MonoBehaviour
    {
       if (!BatchController.instance.CurrentBatch.IsEmpty())
       {
-         CrossPlatformNotification secondNotification = CreateNotification(pingusleftNotificationTime, eNotificationRepeatInterval.NONE, "You have pingus waiting to have fun!", 1);
-         NPBinding.NotificationService.ScheduleLocalNotification(secondNotification);
+         CrossPlatformNotification pingusLeftNotification = CreateNotification(pingusleftNotificationTime, eNotificationRepeatInterval.NONE, "You have pingus waiting to have fun!", 1);
+         NPBinding.NotificationService.ScheduleLocalNotification(pingusLeftNotification);
       }
    }
    #endregion

@@ -79,15 +79,12 @@ public class UnityAnalyticsManager : Singleton<UnityAnalyticsManager>
         SendCustomEvent(SELL_PENGUIN_EVENT_NAME, parameters);
     }
 
-    /// <summary>
-    /// The parameter is named minutes, but it is sent under the accelerated_seconds key.
-    /// </summary>
-    public void AccelerateBatchEvent(GlobalData.CURRENCY_TYPE currencyType, int acceleratedMinutes)
+    public void AccelerateBatchEvent(GlobalData.CURRENCY_TYPE currencyType, int acceleratedSeconds)
     {
         Dictionary<string, object> parameters = new Dictionary<string, object>()
         {
             { "currency",  currencyType.ToString()},
-            { "accelerated_seconds", acceleratedMinutes}
+            { "accelerated_seconds", acceleratedSeconds}
         };
         
         SendCustomEvent(ACCELERATE_BATCH_EVENT_NAME, parameters);
