@@ -31,9 +31,8 @@ public class MusicManager : MonoBehaviour
     {
         switch (roomIndex)
         {
-            // Room indexes 0, 1 and 2 map to main, dock and toy room; any other index keeps the
-            // current music.
-            case 0:
+            // Any other room index keeps the current music.
+            case (int)GlobalData.CameraRoomsIndex.MAIN_ROOM:
                 // Coming back to the main room during a party brings the party music back.
                 if (partyTrigger.IsPartyActive)
                 {
@@ -44,10 +43,10 @@ public class MusicManager : MonoBehaviour
                     audioController.PlayMusic(GlobalData.MusicThemesKey.MainThemeKey);
                 }
                 break;
-            case 1:
+            case (int)GlobalData.CameraRoomsIndex.FISHERMAN:
                 audioController.PlayMusic(GlobalData.MusicThemesKey.FishermanThemeKey);
                 break;
-            case 2:
+            case (int)GlobalData.CameraRoomsIndex.TOY_ROOM:
                 audioController.PlayMusic(GlobalData.MusicThemesKey.ToyRoomKey);
                 break;
         }

@@ -61,7 +61,7 @@ public class ReminderNotificationController : Singleton<ReminderNotificationCont
                 {
                     // The fisherman badge needs progress of at least batch 7 with that batch used
                     // up, or any later batch.
-                    if ((BatchController.instance.CurrentBatch.currentBatch == 7 && BatchController.instance.CurrentBatch.IsEmpty()) || BatchController.instance.CurrentBatch.currentBatch > 7)
+                    if ((BatchController.instance.CurrentBatch.currentBatch == TutorialConditionChecker.BATCH_ID_FOR_FISHERMAN_TUTORIAL && BatchController.instance.CurrentBatch.IsEmpty()) || BatchController.instance.CurrentBatch.currentBatch > TutorialConditionChecker.BATCH_ID_FOR_FISHERMAN_TUTORIAL)
                         return true;
                 }
             }
@@ -165,7 +165,7 @@ public class ReminderNotificationController : Singleton<ReminderNotificationCont
                 return false;
             
             // The free-roulette badge applies from batch 20 onward, and only until the first spin.
-            return ((BatchController.instance.CurrentBatch.currentBatch == 20 && BatchController.instance.CurrentBatch.IsEmpty()) || BatchController.instance.CurrentBatch.currentBatch > 20) && !RouletteManager.instance.HasSpunFirstRoulette() && BatchController.instance.ActivedNotifications;
+            return ((BatchController.instance.CurrentBatch.currentBatch == TutorialConditionChecker.BATCH_ID_FOR_ROULETTE && BatchController.instance.CurrentBatch.IsEmpty()) || BatchController.instance.CurrentBatch.currentBatch > TutorialConditionChecker.BATCH_ID_FOR_ROULETTE) && !RouletteManager.instance.HasSpunFirstRoulette() && BatchController.instance.ActivedNotifications;
         }
     }
     
