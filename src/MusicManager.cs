@@ -62,9 +62,8 @@ public class MusicManager : MonoBehaviour
 
     private void OnSeagullDeactivated()
     {
-        GlobalData.CameraRoomsIndex currentRoom = cameraMovement.CurrentRoom;
         // Ending the party switches music only in the main room.
-        if (currentRoom == GlobalData.CameraRoomsIndex.MAIN_ROOM)
+        if (cameraMovement.CurrentRoom == GlobalData.CameraRoomsIndex.MAIN_ROOM)
         {
             audioController.PlayMusic(GlobalData.MusicThemesKey.MainThemeKey);
         }
